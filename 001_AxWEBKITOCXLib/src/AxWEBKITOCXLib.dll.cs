@@ -280,6 +280,54 @@ namespace AxWEBKITOCXLib
     }
 
     /// <summary>
+    /// The sink that CreateSink hands to the control: each _DWebkitOCXEvents call is raised on the
+    /// control's .NET event, with the control as sender.
+    /// </summary>
+    public class AxWebkitOCXEventMulticaster : _DWebkitOCXEvents
+    {
+        private AxWebkitOCX parent;
+
+        public AxWebkitOCXEventMulticaster(AxWebkitOCX parent)
+        {
+            this.parent = parent;
+        }
+
+        public virtual void OnDownFileError(string sFileName)
+        {
+            _DWebkitOCXEvents_OnDownFileErrorEvent e = new _DWebkitOCXEvents_OnDownFileErrorEvent(sFileName);
+            this.parent.RaiseOnOnDownFileError(this.parent, e);
+        }
+
+        public virtual void OnDownFileOK(string sFileName)
+        {
+            _DWebkitOCXEvents_OnDownFileOKEvent e = new _DWebkitOCXEvents_OnDownFileOKEvent(sFileName);
+            this.parent.RaiseOnOnDownFileOK(this.parent, e);
+        }
+
+        public virtual void OnLoadError(string sError)
+        {
+            _DWebkitOCXEvents_OnLoadErrorEvent e = new _DWebkitOCXEvents_OnLoadErrorEvent(sError);
+            this.parent.RaiseOnOnLoadError(this.parent, e);
+        }
+
+        public virtual void OnLoadOver()
+        {
+            EventArgs e = new EventArgs();
+            this.parent.RaiseOnOnLoadOver(this.parent, e);
+        }
+
+        /// <summary>
+        /// The handlers' bIE is copied back, so that their choice reaches the control.
+        /// </summary>
+        public virtual void OnOpenWindow(string sUrl, ref bool bIE)
+        {
+            _DWebkitOCXEvents_OnOpenWindowEvent e = new _DWebkitOCXEvents_OnOpenWindowEvent(sUrl, bIE);
+            this.parent.RaiseOnOnOpenWindow(this.parent, e);
+            bIE = e.bIE;
+        }
+    }
+
+    /// <summary>
     /// Each event-argument class exposes its values as public, writable fields set only by its
     /// constructor.
     /// </summary>

@@ -62,5 +62,15 @@ namespace WEBKITOCXLib
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         [DispId(-552)]
         public virtual extern void AboutBox();
+
+        public virtual extern event _DWebkitOCXEvents_OnLoadOverEventHandler OnLoadOver;
+
+        public virtual extern event _DWebkitOCXEvents_OnLoadErrorEventHandler OnLoadError;
+
+        public virtual extern event _DWebkitOCXEvents_OnDownFileOKEventHandler OnDownFileOK;
+
+        public virtual extern event _DWebkitOCXEvents_OnDownFileErrorEventHandler OnDownFileError;
+
+        public virtual extern event _DWebkitOCXEvents_OnOpenWindowEventHandler OnOpenWindow;
     }
 }
