@@ -3,8 +3,10 @@ using System.Runtime.InteropServices;
 namespace WEBKITOCXLib
 {
     /// <summary>
-    /// The .NET events of the source interface _DWebkitOCXEvents, hidden from COM.
+    /// The .NET events of the source interface _DWebkitOCXEvents, hidden from COM. The runtime
+    /// serves them on a control's object through the event provider named here.
     /// </summary>
+    [ComEventInterface(typeof(_DWebkitOCXEvents), typeof(_DWebkitOCXEvents_EventProvider))]
     [ComVisible(false)]
     public interface _DWebkitOCXEvents_Event
     {
