@@ -188,9 +188,7 @@ namespace WebkitOCXStandIn
             Raise(sink => sink.OnDownFileOK(saved));
         }
 
-        private delegate void SinkCall(_DWebkitOCXEvents sink);
-
-        private void Raise(SinkCall call)
+        private void Raise(Action<_DWebkitOCXEvents> call)
         {
             foreach (_DWebkitOCXEvents sink in new List<_DWebkitOCXEvents>(sinks.Values))
             {
