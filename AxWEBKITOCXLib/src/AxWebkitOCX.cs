@@ -294,26 +294,22 @@ namespace AxWEBKITOCXLib
 
         public virtual void OnDownFileError(string sFileName)
         {
-            _DWebkitOCXEvents_OnDownFileErrorEvent e = new _DWebkitOCXEvents_OnDownFileErrorEvent(sFileName);
-            this.parent.RaiseOnOnDownFileError(this.parent, e);
+            this.parent.RaiseOnOnDownFileError(this.parent, new _DWebkitOCXEvents_OnDownFileErrorEvent(sFileName));
         }
 
         public virtual void OnDownFileOK(string sFileName)
         {
-            _DWebkitOCXEvents_OnDownFileOKEvent e = new _DWebkitOCXEvents_OnDownFileOKEvent(sFileName);
-            this.parent.RaiseOnOnDownFileOK(this.parent, e);
+            this.parent.RaiseOnOnDownFileOK(this.parent, new _DWebkitOCXEvents_OnDownFileOKEvent(sFileName));
         }
 
         public virtual void OnLoadError(string sError)
         {
-            _DWebkitOCXEvents_OnLoadErrorEvent e = new _DWebkitOCXEvents_OnLoadErrorEvent(sError);
-            this.parent.RaiseOnOnLoadError(this.parent, e);
+            this.parent.RaiseOnOnLoadError(this.parent, new _DWebkitOCXEvents_OnLoadErrorEvent(sError));
         }
 
         public virtual void OnLoadOver()
         {
-            EventArgs e = new EventArgs();
-            this.parent.RaiseOnOnLoadOver(this.parent, e);
+            this.parent.RaiseOnOnLoadOver(this.parent, new EventArgs());
         }
 
         /// <summary>
