@@ -60,27 +60,27 @@ namespace WEBKITOCXLib
             }
         }
 
-        public void OnLoadError(string @sError)
+        public void OnLoadError(string sError)
         {
             if (m_OnLoadErrorDelegate != null)
             {
-                m_OnLoadErrorDelegate(@sError);
+                m_OnLoadErrorDelegate(sError);
             }
         }
 
-        public void OnDownFileOK(string @sFileName)
+        public void OnDownFileOK(string sFileName)
         {
             if (m_OnDownFileOKDelegate != null)
             {
-                m_OnDownFileOKDelegate(@sFileName);
+                m_OnDownFileOKDelegate(sFileName);
             }
         }
 
-        public void OnDownFileError(string @sFileName)
+        public void OnDownFileError(string sFileName)
         {
             if (m_OnDownFileErrorDelegate != null)
             {
-                m_OnDownFileErrorDelegate(@sFileName);
+                m_OnDownFileErrorDelegate(sFileName);
             }
         }
 
@@ -88,11 +88,11 @@ namespace WEBKITOCXLib
         /// bIE is passed by reference, so a value the handler assigns flows back to the control;
         /// with no handler it goes back unchanged.
         /// </summary>
-        public void OnOpenWindow(string @sUrl, ref bool @bIE)
+        public void OnOpenWindow(string sUrl, ref bool bIE)
         {
             if (m_OnOpenWindowDelegate != null)
             {
-                m_OnOpenWindowDelegate(@sUrl, ref @bIE);
+                m_OnOpenWindowDelegate(sUrl, ref bIE);
             }
         }
 
